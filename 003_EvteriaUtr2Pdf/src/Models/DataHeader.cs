@@ -1,0 +1,6 @@
+namespace Evteria.Utr2Pdf.Models
+{
+	internal class DataHeader
+	{
+	}
+}
