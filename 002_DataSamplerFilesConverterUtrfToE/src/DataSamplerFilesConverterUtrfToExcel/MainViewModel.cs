@@ -334,7 +334,7 @@ namespace DataSamplerFilesConverterUtrfToExcel
                             {
                                 UInt32 tempReadInterval = 0;
                                 // Cells that are empty or not numeric add 0.
-                                UInt32.TryParse(sheet.Range[string.Format("{0}{1}", getExcelColumnName(subintervalColumnNumber), ii + 1)].Value, out tempReadInterval);
+                                UInt32.TryParse(sheet.Range[string.Format("{0}{1}", getExcelColumnName(subintervalColumnNumber + 1), ii + 1)].Value, out tempReadInterval);
                                 subInterval += tempReadInterval;
                             }
 
