@@ -31,7 +31,7 @@ namespace Syncfusion.XlsIO
 
     public interface IWorksheet
     {
-        string Name { get; set; }
+        string Name { set; }
         Indexer<string, IRange> Range { get; }
         Indexer<int, IRange> Columns { get; }
         Indexer<int, IRange> Rows { get; }
@@ -154,7 +154,6 @@ namespace Syncfusion.XlsIO
 
         public string Name
         {
-            get { return _sheet.Name; }
             set { _sheet.Name = value; }
         }
 

@@ -8,6 +8,7 @@ namespace Evteria.Utr2Pdf.Tests
     public class TrendReaderTests : IDisposable
     {
         private readonly string _path = Path.GetTempFileName();
+        private TrendReader _reader;
 
         // Version 100, trend 7, PLC model "FX3" padded with a NUL, sample time 5, 2 curves, one
         // padding byte, then the custom name at byte 270.
@@ -19,19 +20,24 @@ namespace Evteria.Utr2Pdf.Tests
             return bytes;
         }
 
+        private TrendReader Open(byte[] content)
+        {
+            File.WriteAllBytes(_path, content);
+            return _reader = new TrendReader(_path);
+        }
+
         public void Dispose()
         {
+            _reader?.Close();
             File.Delete(_path);
         }
 
         [Fact]
         public void Read_TakesTheHeaderFromTheFile()
         {
-            File.WriteAllBytes(_path, Header());
-            var reader = new TrendReader(_path);
+            var reader = Open(Header());
 
             Assert.True(reader.Read());
-            reader.Close();
             Trend trend = reader.TrendHeader;
             Assert.Equal(new object[] { (ushort)100, (ushort)7, "FX3", 5u, (ushort)2 },
                 new object[] { trend.Version, trend.TrendNumber, trend.PLCModel, trend.SampleTime, trend.NumberOfCurves });
@@ -40,8 +46,7 @@ namespace Evteria.Utr2Pdf.Tests
         [Fact]
         public void SetTrendheaderStruct_ReadsCurvesAndCutsTheCustomNameAtItsNul()
         {
-            File.WriteAllBytes(_path, new byte[1]);
-            var reader = new TrendReader(_path);
+            var reader = Open(new byte[1]);
 
             Assert.True(reader.SetTrendheaderStruct(Header()));
             Assert.Equal(2, reader.TrendHeader.Curves.Count);
@@ -55,8 +60,7 @@ namespace Evteria.Utr2Pdf.Tests
         [InlineData(100, 2, 8)]
         public void SetTrendheaderStruct_RefusesABadHeaderAndKeepsTheLastOne(byte version, byte curves, int length)
         {
-            File.WriteAllBytes(_path, new byte[1]);
-            var reader = new TrendReader(_path);
+            var reader = Open(new byte[1]);
             reader.SetTrendheaderStruct(Header());
             Trend last = reader.TrendHeader;
 
