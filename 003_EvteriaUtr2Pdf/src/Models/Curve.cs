@@ -17,7 +17,6 @@ namespace Evteria.Utr2Pdf.Models
 		public List<double> Data
 		{
 			get { return m_data; }
-			set { m_data = value; }
 		}
 	}
 }
