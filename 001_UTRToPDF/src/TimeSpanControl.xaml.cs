@@ -269,8 +269,8 @@ namespace UTR_To_PDF
 
             Value = resultValue;
             // Setting Value runs onValueChanged, which may truncate it to the precision step, so
-            // the text is rebuilt only when the stored value differs from what was parsed.
-            if (Value != resultValue && Text != getTextByCurrentValue())
+            // the text is rebuilt whenever it differs from the stored value's own text.
+            if (Text != getTextByCurrentValue())
                 Text = getTextByCurrentValue();
         }
         #endregion
@@ -358,7 +358,7 @@ namespace UTR_To_PDF
             }
 
             //canceling all other chars rather than digits
-            if (!char.IsNumber(char.Parse(e.Text)))
+            if (e.Text.Length != 1 || e.Text[0] < '0' || e.Text[0] > '9')
             {
                 e.Handled = true;
                 return;
@@ -438,7 +438,7 @@ namespace UTR_To_PDF
                 for (int i = 0; i < value.Length && valueList.Count < 8; i++)
                 {
                     char currentChar = value[i];
-                    if (Char.IsDigit(currentChar))
+                    if (currentChar >= '0' && currentChar <= '9')
                         valueList.Add(currentChar);
                 }
 
@@ -468,7 +468,7 @@ namespace UTR_To_PDF
                         resultStr.Append(":");
                         charToSet++;
                     }
-                    else if (charToSet == 8)
+                    else if (charToSet == 8 && charToSet < txt.Text.Length)
                     {
                         resultStr.Append(".");
                         charToSet++;
