@@ -139,35 +139,35 @@ namespace DataSamplerFilesConverterUtrfToExcel
                             // Column A holds the row number and the fixed headers go to B..H, so
                             // getExcelColumnName gets the counter plus one.
                             sheet.Range[string.Format("{0}{1}", getExcelColumnName(headerColumnNumber + 1), 1)].Value = "Date";
-                            sheet.Columns[headerColumnNumber - 1].ColumnWidth = 19;
+                            sheet.Columns[headerColumnNumber].ColumnWidth = 19;
                             headerColumnNumber++;
 
                             sheet.Range[string.Format("{0}{1}", getExcelColumnName(headerColumnNumber + 1), 1)].Value = "Time";
-                            sheet.Columns[headerColumnNumber - 1].ColumnWidth = 19;
+                            sheet.Columns[headerColumnNumber].ColumnWidth = 19;
                             headerColumnNumber++;
 
                             sheet.Range[string.Format("{0}{1}", getExcelColumnName(headerColumnNumber + 1), 1)].Value = "Milliseconds";
-                            sheet.Columns[headerColumnNumber - 1].ColumnWidth = 19;
+                            sheet.Columns[headerColumnNumber].ColumnWidth = 19;
                             headerColumnNumber++;
 
                             sheet.Range[string.Format("{0}{1}", getExcelColumnName(headerColumnNumber + 1), 1)].Value = "Day of week";
-                            sheet.Columns[headerColumnNumber - 1].ColumnWidth = 19;
+                            sheet.Columns[headerColumnNumber].ColumnWidth = 19;
                             headerColumnNumber++;
 
                             sheet.Range[string.Format("{0}{1}", getExcelColumnName(headerColumnNumber + 1), 1)].Value = "Interval Time ms";
-                            sheet.Columns[headerColumnNumber - 1].ColumnWidth = 19;
+                            sheet.Columns[headerColumnNumber].ColumnWidth = 19;
                             // intervalColumnNumber and subintervalColumnNumber keep 0-based
                             // indexes for the totals rows below.
                             intervalColumnNumber = headerColumnNumber;
                             headerColumnNumber++;
 
                             sheet.Range[string.Format("{0}{1}", getExcelColumnName(headerColumnNumber + 1), 1)].Value = "Sub Interval Time ms";
-                            sheet.Columns[headerColumnNumber - 1].ColumnWidth = 30.5;
+                            sheet.Columns[headerColumnNumber].ColumnWidth = 30.5;
                             subintervalColumnNumber = headerColumnNumber;
                             headerColumnNumber++;
 
                             sheet.Range[string.Format("{0}{1}", getExcelColumnName(headerColumnNumber + 1), 1)].Value = "Triggered";
-                            sheet.Columns[headerColumnNumber - 1].ColumnWidth = 19;
+                            sheet.Columns[headerColumnNumber].ColumnWidth = 19;
                             headerColumnNumber++;
 
                             sheet.Columns[1].CellStyle.NumberFormat = "0";
@@ -184,7 +184,7 @@ namespace DataSamplerFilesConverterUtrfToExcel
                                 sheet.Range[string.Format("{0}{1}", getExcelColumnName(headerColumnNumber), 1)].CellStyle.Font.Bold = true;
                                 sheet.Range[string.Format("{0}{1}", getExcelColumnName(headerColumnNumber), 1)].CellStyle.Font.FontName = "Arial";
                                 sheet.Range[string.Format("{0}{1}", getExcelColumnName(headerColumnNumber), 1)].CellStyle.Font.Size = 12.5;
-                                sheet.Columns[headerColumnNumber - 1].ColumnWidth = 19;
+                                sheet.Columns[headerColumnNumber].ColumnWidth = 19;
                                 headerColumnNumber++;
                             }
 
@@ -320,8 +320,8 @@ namespace DataSamplerFilesConverterUtrfToExcel
                             uint interval = 0;
                             // Rows and Cells are 0-based here: Rows[rowIndex - 2] is the last data
                             // row and Rows[1] the first, so interval is the counter span across
-                            // the file. Empty counter cells count as 0.
-                            var i1 = sheet.Rows[rowIndex - 2].Cells[intervalColumnNumber].Value == string.Empty ? 0 : Convert.ToUInt32(sheet.Rows[rowIndex - 2].Cells[intervalColumnNumber].Value);
+                            // the file. Empty counter cells, and a file without records, count as 0.
+                            var i1 = rowIndex == 2 || sheet.Rows[rowIndex - 2].Cells[intervalColumnNumber].Value == string.Empty ? 0 : Convert.ToUInt32(sheet.Rows[rowIndex - 2].Cells[intervalColumnNumber].Value);
                             var i2 = sheet.Rows[1].Cells[intervalColumnNumber].Value == string.Empty ? 0 : Convert.ToUInt32(sheet.Rows[1].Cells[intervalColumnNumber].Value);
                             interval =  i1 - i2;
                             sheet.Range[string.Format("{0}{1}", getExcelColumnName(intervalColumnNumber + 1), rowIndex)].Value = interval.ToString();
@@ -351,7 +351,7 @@ namespace DataSamplerFilesConverterUtrfToExcel
                             // example, a 400 ms span over 5 rows gives 80 in the average row below
                             // the totals.
                             var denominatorValue = rowIndex - 3;
-                            if(denominatorValue < 0)
+                            if(denominatorValue <= 0)
                             {
                                 denominatorValue = 1;
                             }
