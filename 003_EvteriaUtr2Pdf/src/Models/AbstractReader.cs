@@ -34,9 +34,8 @@ namespace Evteria.Utr2Pdf.Models
 			{
 				if (!m_bOpen)
 					return true;
-				// The position is stored when the reader opens and is never advanced in this
-				// class, so EOF stays false for any open, non-empty stream.
-				return (m_lPosition < m_lLength) ? false : true;
+				// The stream's own position, so EOF follows what the reads have taken.
+				return (m_br.BaseStream.Position < m_lLength) ? false : true;
 			}
 		}
 
