@@ -347,9 +347,9 @@ namespace DataSamplerFilesConverterUtrfToExcel
 
                             rowIndex++;
 
-                            // After the increment this equals the number of data rows. For
-                            // example, a 400 ms span over 5 rows gives 80 in the average row below
-                            // the totals.
+                            // After the increment this equals the number of data rows; a file
+                            // without records divides by 1. For example, a 400 ms span over 5 rows
+                            // gives 80 in the average row below the totals.
                             var denominatorValue = rowIndex - 3;
                             if(denominatorValue <= 0)
                             {
