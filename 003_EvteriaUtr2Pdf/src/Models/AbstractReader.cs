@@ -35,7 +35,7 @@ namespace Evteria.Utr2Pdf.Models
 				if (!m_bOpen)
 					return true;
 				// The stream's own position, so EOF follows what the reads have taken.
-				return (m_br.BaseStream.Position < m_lLength) ? false : true;
+				return m_br.BaseStream.Position >= m_lLength;
 			}
 		}
 

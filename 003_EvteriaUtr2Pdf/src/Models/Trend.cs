@@ -19,7 +19,7 @@ namespace Evteria.Utr2Pdf.Models
 		private byte m_bVersion;
 		private byte m_bTrendNumber;
 		private byte[] m_bPlcModel;
-		private byte[] m_dbSampleTime;
+		private byte[] m_bSampleTime;
 		private byte m_bNumberOfCurves;
 		private List<Curve> m_curves;
 		private List<DataHeader> m_dataHeaders;
@@ -43,7 +43,7 @@ namespace Evteria.Utr2Pdf.Models
 		}
 		public void SetSampleTime(byte[] sampleTime)
 		{
-			m_dbSampleTime = sampleTime;
+			m_bSampleTime = sampleTime;
 		}
 		public void SetNumberOfCurves(byte numberOfCurves)
 		{
@@ -73,7 +73,7 @@ namespace Evteria.Utr2Pdf.Models
 		{
 			// Reads the four sample time bytes in the machine's byte order, which on the usual
 			// platforms is little-endian.
-			get { return BitConverter.ToUInt32(m_dbSampleTime, 0); }
+			get { return BitConverter.ToUInt32(m_bSampleTime, 0); }
 		}
 
 		public ushort NumberOfCurves

@@ -56,10 +56,10 @@ namespace Evteria.Utr2Pdf.Models
 				trend.CustomName = System.Text.Encoding.ASCII.GetString(customNamebytes);
 				// The name is null terminated inside its 24-byte field, so everything from the
 				// first null on is cut off.
-				int ArrayMinusOne = trend.CustomName.IndexOf('\0');
-				if (ArrayMinusOne > -1)
+				int nullIndex = trend.CustomName.IndexOf('\0');
+				if (nullIndex > -1)
 				{
-					trend.CustomName = trend.CustomName.Remove(ArrayMinusOne);
+					trend.CustomName = trend.CustomName.Remove(nullIndex);
 				}
 				m_trend = trend;
 				return true;
@@ -92,7 +92,7 @@ namespace Evteria.Utr2Pdf.Models
 					base.Open();
 				}
 			else
-				throw new FileNotFoundException("Could not find file. File Name: " + sFullFilePath.ToString(), sFullFilePath);
+				throw new FileNotFoundException("Could not find file. File Name: " + sFullFilePath, sFullFilePath);
 		}
 
 		public Trend TrendHeader
