@@ -97,7 +97,7 @@ namespace UTR_To_PDF
             // it and builds the text once.
             if (e.NewValue is uint && e.NewValue != e.OldValue && (d as TimeSpanControl).IsLoaded)
             {
-                (d as TimeSpanControl).changeValueByPercision();
+                (d as TimeSpanControl).changeValueByPrecision();
                 (d as TimeSpanControl).changeTextByValue();
             }
         }
@@ -106,7 +106,7 @@ namespace UTR_To_PDF
         {
             if (e.OldValue != e.NewValue)
             {
-                (d as TimeSpanControl).changeValueByPercision();
+                (d as TimeSpanControl).changeValueByPrecision();
                 (d as TimeSpanControl).changeTextByValue();
             }
         }
@@ -121,7 +121,7 @@ namespace UTR_To_PDF
         {
             // Truncation must run before the text is built so the display matches the stored
             // value.
-            changeValueByPercision();
+            changeValueByPrecision();
             changeTextByValue();
         }
 
@@ -129,7 +129,7 @@ namespace UTR_To_PDF
 
         #region Helper methods
 
-        private void changeValueByPercision()
+        private void changeValueByPrecision()
         {
             // subUnit is the step in milliseconds that the chosen precision can show.
             uint subUnit = 1;
@@ -170,13 +170,13 @@ namespace UTR_To_PDF
             // Defaults are for DeciSecond: one fraction digit and 100 ms steps.
             string result = "00:00:00.0";
             uint subUnits = 100;
-            int precisionLenth = 1;
+            int precisionLength = 1;
 
             if (Precision == TimeSpanPrecision.CentiSecond)
             {
                 result = "00:00:00.00";
                 subUnits = 10;
-                precisionLenth = 2;
+                precisionLength = 2;
             }
             else if (Precision == TimeSpanPrecision.Second)
             {
@@ -187,17 +187,17 @@ namespace UTR_To_PDF
             {
                 result = "00:00:00.000";
                 subUnits = 1;
-                precisionLenth = 3;
+                precisionLength = 3;
             }
 
             //calculating fields by current value
-            uint value = (uint)Value;
+            uint value = Value;
             // Worked example at DeciSecond: 3723456 ms drops to 3723400, giving milli 400 then 4,
             // sec 3723, s 3, m 2, h 1, shown as "01:02:03.4".
             uint leftSubs = value - (value % subUnits);
             uint milli = leftSubs % 1000;
             uint sec = (leftSubs - milli) / 1000;
-            milli = (uint)(milli / subUnits);
+            milli = milli / subUnits;
             uint s = sec % 60;
             uint totalM = (sec - s) / 60;
             uint m = totalM % 60;
@@ -209,7 +209,7 @@ namespace UTR_To_PDF
             if (Precision == TimeSpanPrecision.Second)
                 result = h.ToString().PadLeft(2, '0') + ":" + m.ToString().PadLeft(2, '0') + ":" + s.ToString().PadLeft(2, '0');
             else
-                result = h.ToString().PadLeft(2, '0') + ":" + m.ToString().PadLeft(2, '0') + ":" + s.ToString().PadLeft(2, '0') + "." + milli.ToString().PadLeft(precisionLenth, '0');
+                result = h.ToString().PadLeft(2, '0') + ":" + m.ToString().PadLeft(2, '0') + ":" + s.ToString().PadLeft(2, '0') + "." + milli.ToString().PadLeft(precisionLength, '0');
             return result;
         }
 
@@ -265,8 +265,6 @@ namespace UTR_To_PDF
                     resultValue = currentMaxValue;
             }
             
-            uint oldVal = Value;
-
             Value = resultValue;
             // Setting Value runs onValueChanged, which may truncate it to the precision step, so
             // the text is rebuilt whenever it differs from the stored value's own text.
@@ -304,7 +302,6 @@ namespace UTR_To_PDF
                 {
 
                     string preText = txt.Text;
-                    string preTextSub = preText.Substring(0, (charToSet));
                     string postTextSub = string.Empty;
                     if ((charToSet) < preText.Length - 1)
                         postTextSub = preText.Substring(charToSet + 1);
@@ -386,7 +383,6 @@ namespace UTR_To_PDF
             // caret instead.
             e.Handled = true;
             string preText = txt.Text;
-            string preTextSub = preText.Substring(0, (txt.SelectionStart));
             string postTextSub = string.Empty;
             if ((txt.SelectionStart) < preText.Length - 1)
                 postTextSub = preText.Substring(txt.SelectionStart + 1);
@@ -480,9 +476,7 @@ namespace UTR_To_PDF
 
                 if (charToSet < txt.Text.Length)
                 {
-                    string textAfterSelection = string.Empty;
-                    textAfterSelection = txt.Text.Substring(charToSet);
-                    resultStr.Append(textAfterSelection);
+                    resultStr.Append(txt.Text.Substring(charToSet));
                 }
 
                 // The default paste is cancelled because the text has already been rebuilt here.
