@@ -81,7 +81,7 @@ namespace DataSamplerFilesConverterUtrfToExcel
                         var plcParameters = new List<Tuple<string, string, uint>>();
                         // Byte 24 holds the XML header length as a UInt16 in machine byte order
                         // (little-endian on x86). The XML text itself starts at byte 640.
-                        int headerStartIndex = 24;
+                        int headerLengthIndex = 24;
                         int headerLength = 0;
 
                         var fileBytesAll = File.ReadAllBytes(filePath);
@@ -92,7 +92,7 @@ namespace DataSamplerFilesConverterUtrfToExcel
                             fileCount++;
                             int headerDefaultStartIndex = 640;
                             var intBuffer = new byte[2];
-                            Array.Copy(fileBytesAll, headerStartIndex, intBuffer, 0, 2);
+                            Array.Copy(fileBytesAll, headerLengthIndex, intBuffer, 0, 2);
                             headerLength = BitConverter.ToUInt16(intBuffer, 0);
 
                             #region Read Header From File
@@ -194,9 +194,9 @@ namespace DataSamplerFilesConverterUtrfToExcel
                             // Record layout: 8-byte timestamp, 4-byte millisecond counter, 1-byte
                             // trigger flag, then each parameter's bytes. For example, parameters
                             // of types "i" and "f" give 8 + 4 + 1 + 2 + 4 = 19 bytes per record.
-                            int dataLengthInBytes = 8; // unsigned long long :: unsigned long + unsigned long
-                            int milisecsLengthInBytes = 4;
-                            int valueOffsetLengthInBytes = 1;
+                            int timeLengthInBytes = 8; // unsigned long long :: unsigned long + unsigned long
+                            int millisecsLengthInBytes = 4;
+                            int triggeredLengthInBytes = 1;
                             int rowIndex = 2;
 
                             int i = headerDefaultStartIndex + headerLength;
@@ -210,11 +210,11 @@ namespace DataSamplerFilesConverterUtrfToExcel
                                 sheet.Range[string.Format("{0}{1}", getExcelColumnName(cellColumnNumber + 1), rowIndex)].Value = (rowIndex - 1).ToString(); // No number
                                 cellColumnNumber++;
 
-                                var valueBytes = new byte[dataLengthInBytes];
-                                var miliSecBytes = new byte[milisecsLengthInBytes];
-                                Array.Copy(fileBytesAll, i, valueBytes, 0, dataLengthInBytes);
-                                Array.Copy(fileBytesAll, i + dataLengthInBytes, miliSecBytes, 0, milisecsLengthInBytes);
-                                ulong valueInUnsigned = BitConverter.ToUInt64(valueBytes, 0);
+                                var timeBytes = new byte[timeLengthInBytes];
+                                var milliSecBytes = new byte[millisecsLengthInBytes];
+                                Array.Copy(fileBytesAll, i, timeBytes, 0, timeLengthInBytes);
+                                Array.Copy(fileBytesAll, i + timeLengthInBytes, milliSecBytes, 0, millisecsLengthInBytes);
+                                ulong valueInUnsigned = BitConverter.ToUInt64(timeBytes, 0);
                                 var flagZeroValue = false;
                                 // A zero timestamp fills every cell of the row except the row
                                 // number with 0, but the record's bytes are still skipped.
@@ -234,33 +234,33 @@ namespace DataSamplerFilesConverterUtrfToExcel
                                 }
                                 else
                                 {
-                                    var hundredths = valueBytes[0]; // 1st byte
-                                    var second = valueBytes[1];  // 2nd byte
-                                    var minute = valueBytes[2];  // 3rd byte
-                                    var hour = valueBytes[3];  // 4th byte
-                                    var dayOfWeek = valueBytes[4];  // 5th byte
-                                    var day = valueBytes[5]; // 6th byte
-                                    var month = valueBytes[6]; // 7th byte
-                                    var year = valueBytes[7]; // 8th byte
-                                    var milism = hundredths * 10; // hundredths of a second * 10
-                                    var secsTotal = 24 * 60 * 60;
+                                    var hundredths = timeBytes[0]; // 1st byte
+                                    var second = timeBytes[1];  // 2nd byte
+                                    var minute = timeBytes[2];  // 3rd byte
+                                    var hour = timeBytes[3];  // 4th byte
+                                    var dayOfWeek = timeBytes[4];  // 5th byte
+                                    var day = timeBytes[5]; // 6th byte
+                                    var month = timeBytes[6]; // 7th byte
+                                    var year = timeBytes[7]; // 8th byte
+                                    var milliseconds = hundredths * 10; // hundredths of a second * 10
+                                    var secondsPerDay = 24 * 60 * 60;
                                     // Out-of-range bytes, such as month 0, make the DateTime
                                     // constructor throw.
-                                    DateTime dt2 = GetDateTime(year + 2000, month, day, hour, minute, second, milism);
+                                    DateTime recordTime = GetDateTime(year + 2000, month, day, hour, minute, second, milliseconds);
                                     // Excel 1900 date serial: days since 1900-01-01 plus 2, one
                                     // because that day is serial 1 and one for Excel's fictitious
                                     // 29 Feb 1900. For example, 2000-01-01 gives 36524 + 2 =
                                     // 36526.
-                                    sheet.Range[string.Format("{0}{1}", getExcelColumnName(cellColumnNumber + 1), rowIndex)].Value = ((dt2.Date - new DateTime(1900, 1, 1).Date).TotalSeconds / secsTotal + 2).ToString();
+                                    sheet.Range[string.Format("{0}{1}", getExcelColumnName(cellColumnNumber + 1), rowIndex)].Value = ((recordTime.Date - new DateTime(1900, 1, 1).Date).TotalSeconds / secondsPerDay + 2).ToString();
                                     cellColumnNumber++;
 
                                     // Time as a fraction of a day, without milliseconds: 12:00:00
                                     // gives 43200 / 86400 = 0.5.
-                                    sheet.Range[string.Format("{0}{1}", getExcelColumnName(cellColumnNumber + 1), rowIndex)].Value = ((((dt2.Hour * 3600) + ((dt2.Minute * 60) + dt2.Second)) / ((double)secsTotal))).ToString();
+                                    sheet.Range[string.Format("{0}{1}", getExcelColumnName(cellColumnNumber + 1), rowIndex)].Value = ((((recordTime.Hour * 3600) + ((recordTime.Minute * 60) + recordTime.Second)) / ((double)secondsPerDay))).ToString();
                                     cellColumnNumber++;
 
                                     // Hundredths times ten: byte 37 gives 370 ms.
-                                    sheet.Range[string.Format("{0}{1}", getExcelColumnName(cellColumnNumber + 1), rowIndex)].Value = (valueBytes[0] * 10).ToString();
+                                    sheet.Range[string.Format("{0}{1}", getExcelColumnName(cellColumnNumber + 1), rowIndex)].Value = milliseconds.ToString();
                                     cellColumnNumber++;
 
                                     sheet.Range[string.Format("{0}{1}", getExcelColumnName(cellColumnNumber + 1), rowIndex)].Value = dayOfWeek.ToString();
@@ -270,7 +270,7 @@ namespace DataSamplerFilesConverterUtrfToExcel
                                 #region Convert Time ms
 
                                 // This 4-byte counter fills the "Interval Time ms" column.
-                                sheet.Range[string.Format("{0}{1}", getExcelColumnName(cellColumnNumber + 1), rowIndex)].Value = flagZeroValue ? "0" : BitConverter.ToUInt32(miliSecBytes, 0).ToString();
+                                sheet.Range[string.Format("{0}{1}", getExcelColumnName(cellColumnNumber + 1), rowIndex)].Value = flagZeroValue ? "0" : BitConverter.ToUInt32(milliSecBytes, 0).ToString();
                                 cellColumnNumber++;
                                 #endregion
                                 #region Convert Interval ms
@@ -286,7 +286,7 @@ namespace DataSamplerFilesConverterUtrfToExcel
                                 cellColumnNumber++;
                                 #endregion
                                 #region Convert Triggered
-                                sheet.Range[string.Format("{0}{1}", getExcelColumnName(cellColumnNumber + 1), rowIndex)].Value = flagZeroValue ? "0" : fileBytesAll[i + dataLengthInBytes + milisecsLengthInBytes].ToString();
+                                sheet.Range[string.Format("{0}{1}", getExcelColumnName(cellColumnNumber + 1), rowIndex)].Value = flagZeroValue ? "0" : fileBytesAll[i + timeLengthInBytes + millisecsLengthInBytes].ToString();
                                 cellColumnNumber++;
                                 #endregion
                                 #region Convert Values
@@ -296,7 +296,7 @@ namespace DataSamplerFilesConverterUtrfToExcel
                                     // An unknown type code has size 0, so no bytes are consumed
                                     // and getValueByType writes an empty string.
                                     byte[] valueData = new byte[p.Item3];
-                                    Array.Copy(fileBytesAll, i + dataLengthInBytes + milisecsLengthInBytes + valueOffsetLengthInBytes + fileOffset, valueData, 0, p.Item3);
+                                    Array.Copy(fileBytesAll, i + timeLengthInBytes + millisecsLengthInBytes + triggeredLengthInBytes + fileOffset, valueData, 0, p.Item3);
 
                                     sheet.Range[string.Format("{0}{1}", getExcelColumnName(cellColumnNumber + 1), rowIndex)].Value = flagZeroValue ? "0" : getValueByType(p.Item1, valueData).ToString();
 
@@ -307,7 +307,7 @@ namespace DataSamplerFilesConverterUtrfToExcel
 
                                 // Advances by the full record length so i lands on the next
                                 // timestamp.
-                                i += (int)fileOffset + dataLengthInBytes + milisecsLengthInBytes + valueOffsetLengthInBytes;
+                                i += (int)fileOffset + timeLengthInBytes + millisecsLengthInBytes + triggeredLengthInBytes;
 
                                 rowIndex++;
                             }
@@ -321,9 +321,9 @@ namespace DataSamplerFilesConverterUtrfToExcel
                             // Rows and Cells are 0-based here: Rows[rowIndex - 2] is the last data
                             // row and Rows[1] the first, so interval is the counter span across
                             // the file. Empty counter cells, and a file without records, count as 0.
-                            var i1 = rowIndex == 2 || sheet.Rows[rowIndex - 2].Cells[intervalColumnNumber].Value == string.Empty ? 0 : Convert.ToUInt32(sheet.Rows[rowIndex - 2].Cells[intervalColumnNumber].Value);
-                            var i2 = sheet.Rows[1].Cells[intervalColumnNumber].Value == string.Empty ? 0 : Convert.ToUInt32(sheet.Rows[1].Cells[intervalColumnNumber].Value);
-                            interval =  i1 - i2;
+                            var lastIntervalTime = rowIndex == 2 || sheet.Rows[rowIndex - 2].Cells[intervalColumnNumber].Value == string.Empty ? 0 : Convert.ToUInt32(sheet.Rows[rowIndex - 2].Cells[intervalColumnNumber].Value);
+                            var firstIntervalTime = sheet.Rows[1].Cells[intervalColumnNumber].Value == string.Empty ? 0 : Convert.ToUInt32(sheet.Rows[1].Cells[intervalColumnNumber].Value);
+                            interval =  lastIntervalTime - firstIntervalTime;
                             sheet.Range[string.Format("{0}{1}", getExcelColumnName(intervalColumnNumber + 1), rowIndex)].Value = interval.ToString();
                             sheet.Range[string.Format("{0}{1}", getExcelColumnName(intervalColumnNumber + 1), rowIndex)].CellStyle.Font.Bold = true;
                             sheet.Range[string.Format("{0}{1}", getExcelColumnName(intervalColumnNumber + 1), rowIndex)].CellStyle.Font.FontName = "Arial";
@@ -418,7 +418,7 @@ namespace DataSamplerFilesConverterUtrfToExcel
             if (type == "i8")                                                    // INT8 = char
             { return (sbyte)valueData[0]; }
             else if (type == "B")                                                   // UINT8 = Byte
-            { return (byte)valueData[0]; }
+            { return valueData[0]; }
             else if (type == "i")                                                   //  INT16 = short
             { return BitConverter.ToInt16(valueData, 0); }
             else if (type == "u")                                                  // UNT16 = unsigned short
@@ -445,7 +445,7 @@ namespace DataSamplerFilesConverterUtrfToExcel
             {
                 modulo = (dividend - 1) % 26;
                 columnName = Convert.ToChar(65 + modulo).ToString() + columnName;
-                dividend = (int)((dividend - modulo) / 26);
+                dividend = (dividend - modulo) / 26;
             }
             return columnName;
         }
