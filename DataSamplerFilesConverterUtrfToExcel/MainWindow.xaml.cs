@@ -68,7 +68,6 @@ namespace DataSamplerFilesConverterUtrfToExcel
         /// </summary>
         public void GifImage()
         {
-            InitializeComponent();
             DelayOfEachFrame = 100;
             this.DataContext = this;
             _timer = new DispatcherTimer();
